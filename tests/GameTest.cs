@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -13,7 +12,12 @@ public abstract class GameTest
 
 	protected static string Play(params string[] commands)
 	{
-		return commands.Select(Program.Run).Last();
+		string screen = null;
+		foreach (string command in commands)
+		{
+			screen = Program.Run(command);
+		}
+		return screen;
 	}
 
 	protected static CharacterScript Character(int index)
@@ -30,6 +34,7 @@ public abstract class GameTest
 		{
 			Character(i).SetCurrentLocation(squares[i]);
 			Character(i).StartGame();
+			Character(i).transform.position = new Vector3(squares[i].x, -squares[i].y, 0);
 		}
 		Character(0).StartTurn();
 		Play("wait 0.1");
