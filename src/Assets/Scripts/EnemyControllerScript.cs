@@ -213,6 +213,7 @@ public class EnemyControllerScript : CharacterScript
     {
         if (!inCorutine) //If the corutine to change everything is already in progress do not do it again.
         {
+            tempDamage = 0;
             if (currentActionPoints > 0)
             {
                 AttackTargeter(); //adjusts attack square target
@@ -346,6 +347,16 @@ public class EnemyControllerScript : CharacterScript
             else
             {
                 currentActionPoints -= totalMoveDistance;
+            }
+
+            for (int i = 0; i < MapScript.GetCharacters().Count; i++)
+            {
+                if (MapScript.GetCharacters()[i] != this && MapScript.GetCharacters()[i].GetCurrentLocation() == new Vector2(tempXMovTargetLoc, tempYMovTargetLoc))
+                {
+                    tempXMovTargetLoc = currentXLoc;
+                    tempYMovTargetLoc = currentYLoc;
+                    SetActionPointsToLast();
+                }
             }
 
             targetXLoc = tempXMovTargetLoc;
