@@ -191,5 +191,7 @@ public class MinionControllerScript : CharacterScript
 				randV = UnityEngine.Random.Range (1, 5);
 			}
 		}
+		targetXLoc = tempX;
+		targetYLoc = tempY;
 	}
 }
