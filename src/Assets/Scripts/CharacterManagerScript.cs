@@ -254,6 +254,10 @@ public class CharacterManagerScript : MonoBehaviour
                 {
                     CurrentState = GameState.KilledEnemyWin;
                 }
+                else if(MapScript.GetCharacters()[i].gameObject.tag == "Minion")
+                {
+                    CurrentState = GameState.MinionDied;
+                }
                 else if (MapScript.GetCharacters()[i].GetIsInfected())
                 {
                     GameObject minion = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Minion"));
@@ -267,6 +271,7 @@ public class CharacterManagerScript : MonoBehaviour
             }
             else if(MapScript.GetCharacters()[i].GetIsInfected())
             {
+                isGameOver = true;
                 GameObject newMinion = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Minion"));
                 newMinion.transform.position = MapScript.GetCharacters()[i].gameObject.transform.position;
                 MapScript.GetCharacters()[i].gameObject.SetActive(false);
