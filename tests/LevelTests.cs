@@ -132,6 +132,14 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void TheStickMovesTheTargeter()
+	{
+		StartLevel("VS AI", new Vector2(0, 0), new Vector2(4, 3), new Vector2(0, 3));
+		Play("Horizontal=1");
+		Assert.Equal(new Vector2(1, 0), Character(0).GetTargetLocation());
+	}
+
+	[Fact]
 	public void SoundCuesPlayWhereTheScriptsCallThem()
 	{
 		StartLevel("VS AI", new Vector2(0, 0), new Vector2(4, 3), new Vector2(1, 0));

@@ -36,7 +36,7 @@ public class ControllerProfileScript : MonoBehaviour
 	[Header ("CurrentController")]
 
 	[SerializeField]
-	private string currentControllerMoveXAxis = "Horitontal";
+	private string currentControllerMoveXAxis = "Horizontal";
 	[SerializeField]
 	private string currentControllerMoveYAxis = "Vertical";
 
@@ -183,7 +183,7 @@ public class ControllerProfileScript : MonoBehaviour
 				temp = MovementKeyboard ();
 			}
 		}
-		return Vector2.zero;
+		return temp != Vector2.zero ? temp : MovementControllers ();
 	}
 	
 
