@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public override bool Equals(object other) => other is Vector2 v && this == v;
 		public override int GetHashCode() => (x, y).GetHashCode();
-		public override string ToString() => "(" + x + ", " + y + ")";
 	}
 
 	public struct Vector3

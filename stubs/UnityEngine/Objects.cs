@@ -72,11 +72,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-
-		public T GetComponent<T>()
-		{
-			return gameObject.GetComponent<T>();
-		}
 	}
 
 	public class Transform : Component
