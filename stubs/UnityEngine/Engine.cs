@@ -32,14 +32,8 @@ namespace UnityEngine
 			PendingScene = null;
 			SceneName = name;
 			Loading = true;
-			try
-			{
-				Scenes[name]();
-			}
-			finally
-			{
-				Loading = false;
-			}
+			Scenes[name]();
+			Loading = false;
 			Behaviours().ForEach(b => Call(b, "Awake"));
 		}
 
@@ -54,7 +48,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour behaviour in Behaviours())
 			{
-				if (behaviour.gameObject.activeInHierarchy && started.Contains(behaviour))
+				if (behaviour.gameObject.activeInHierarchy)
 				{
 					Call(behaviour, "Update");
 				}
