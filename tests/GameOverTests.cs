@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 using Xunit;
 
 public class GameOverTests : GameTest
@@ -36,6 +37,8 @@ public class GameOverTests : GameTest
 		Character(1).TakeDamage(8);
 		string screen = Play("n", "n", "n", "n", "n");
 		Assert.Contains("0  .  P  M  .  . \n", screen);
+		Play("wait 1");
+		Assert.Equal(2, Engine.Objects.Count(o => o.name == "Minion"));
 		AssertEnds(screen, "YOU INFECTED AN ENEMY");
 	}
 }

@@ -137,6 +137,8 @@ public class LevelTests : GameTest
 		StartLevel("VS AI", new Vector2(0, 0), new Vector2(4, 3), new Vector2(0, 3));
 		Play("Horizontal=1");
 		Assert.Equal(new Vector2(1, 0), Character(0).GetTargetLocation());
+		Play("Vertical=-1");
+		Assert.Equal(new Vector2(1, 1), Character(0).GetTargetLocation());
 	}
 
 	[Fact]

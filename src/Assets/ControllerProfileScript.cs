@@ -96,9 +96,9 @@ public class ControllerProfileScript : MonoBehaviour
 			else if (Mathf.Abs (V) > Mathf.Abs (H)) 
 			{
 				if (V > this.stickTol) {
-					lastDir = Vector2.down;
-				} else if (V < -this.stickTol) {
 					lastDir = Vector2.up;
+				} else if (V < -this.stickTol) {
+					lastDir = Vector2.down;
 				}
 			} 
 			else

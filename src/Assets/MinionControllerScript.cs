@@ -189,6 +189,9 @@ public class MinionControllerScript : CharacterScript
 			if (!goodMove) {
 				locationsTargeted.Clear ();
 				randV = UnityEngine.Random.Range (1, 5);
+				tempX = targetXLoc;
+				tempY = targetYLoc;
+				SetActionPointsToLast ();
 			}
 		}
 		targetXLoc = tempX;

@@ -65,7 +65,10 @@ public class CharacterManagerScript : MonoBehaviour
             gameOverText.gameObject.SetActive(true);
         }
 
-        HandleGameOver();
+        if (!isGameOver)
+        {
+            HandleGameOver();
+        }
 
     }
 
