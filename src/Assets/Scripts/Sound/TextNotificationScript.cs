@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TextNotifcationScript : MonoBehaviour
+public class TextNotificationScript : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
