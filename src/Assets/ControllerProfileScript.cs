@@ -127,10 +127,6 @@ public class ControllerProfileScript : MonoBehaviour
 		if (IsKeyboardMovementSet())
 		{
 			int buttonsPressed = 0;
-			Vector2 dirLeft = Vector2.zero,
-				dirRight = Vector2.zero,
-				dirUp = Vector2.zero,
-				dirDown = Vector2.zero; 
 			if (Input.GetKeyDown (currentKeyboardMoveLeftKey))
 			{
 				temp = Vector2.left;

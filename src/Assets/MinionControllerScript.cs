@@ -172,7 +172,7 @@ public class MinionControllerScript : CharacterScript
 			}
 			else 
 			{
-				locationsTargeted.Add (new Vector2 ((float)tempX, (float)tempY));
+				locationsTargeted.Add (new Vector2 (tempX, tempY));
 				bool enemy = false;
 				for (int i = 0; i < MapScript.GetCharacters().Count; i++) 
 				{

@@ -83,7 +83,7 @@ public class PlayerControllerScript : CharacterScript
 				    MapScript.GetCharacters () [i].GetCurrentAffiliation() != this.GetCurrentAffiliation()) 
 					{
 						float tempF = (float)MapScript.GetCharacters () [i].GetCurrentHealth () / 
-							(float)MapScript.GetCharacters () [i].GetMaxHealth ();
+							MapScript.GetCharacters () [i].GetMaxHealth ();
 					if (tempF <= critalhealthPercent) 
 						{
 							Debug.Log ("INFECTED: " + MapScript.GetCharacters () [i].GetCharacterName ());
@@ -104,7 +104,7 @@ public class PlayerControllerScript : CharacterScript
 		{
 			if ((currentXLoc >= 0 && currentXLoc < MapScript.GetXTileCount ()) && (currentYLoc - i >= 0 && currentYLoc - i < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)currentXLoc, (float)(currentYLoc - i));
+				Vector2 tempV = new Vector2 (currentXLoc, currentYLoc - i);
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -112,7 +112,7 @@ public class PlayerControllerScript : CharacterScript
 			}			
 			if ((currentXLoc + i >= 0 && currentXLoc + i < MapScript.GetXTileCount ()) && (currentYLoc >= 0 && currentYLoc < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)(currentXLoc + i), (float)(currentYLoc));
+				Vector2 tempV = new Vector2 (currentXLoc + i, currentYLoc);
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -120,7 +120,7 @@ public class PlayerControllerScript : CharacterScript
 			}			
 			if ((currentXLoc >= 0 && currentXLoc < MapScript.GetXTileCount ()) && (currentYLoc + i >= 0 && currentYLoc + i < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)currentXLoc, (float)(currentYLoc + i));
+				Vector2 tempV = new Vector2 (currentXLoc, currentYLoc + i);
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -128,7 +128,7 @@ public class PlayerControllerScript : CharacterScript
 			}
 			if ((currentXLoc -  i >= 0 && currentXLoc - i < MapScript.GetXTileCount ()) && (currentYLoc >= 0 && currentYLoc < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)(currentXLoc - i), (float)(currentYLoc));
+				Vector2 tempV = new Vector2 (currentXLoc - i, currentYLoc);
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -136,7 +136,7 @@ public class PlayerControllerScript : CharacterScript
 			}
 			if ((currentXLoc + (i-1) >= 0 && currentXLoc + (i-1) < MapScript.GetXTileCount ()) && (currentYLoc - (i-1) >= 0 && currentYLoc - (i-1) < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)(currentXLoc + (i-1)), (float)(currentYLoc - (i-1)));
+				Vector2 tempV = new Vector2 (currentXLoc + (i-1), currentYLoc - (i-1));
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -144,7 +144,7 @@ public class PlayerControllerScript : CharacterScript
 			}			
 			if ((currentXLoc + (i-1) >= 0 && currentXLoc + (i-1) < MapScript.GetXTileCount ()) && (currentYLoc + (i-1) >= 0 && currentYLoc + (i-1) < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)(currentXLoc + (i-1)), (float)(currentYLoc + (i-1)));
+				Vector2 tempV = new Vector2 (currentXLoc + (i-1), currentYLoc + (i-1));
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -152,7 +152,7 @@ public class PlayerControllerScript : CharacterScript
 			}			
 			if ((currentXLoc - (i-1) >= 0 && currentXLoc - (i-1) < MapScript.GetXTileCount ()) && (currentYLoc + (i-1) >= 0 && currentYLoc + (i-1) < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)(currentXLoc - (i-1)), (float)(currentYLoc + (i-1)));
+				Vector2 tempV = new Vector2 (currentXLoc - (i-1), currentYLoc + (i-1));
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -160,7 +160,7 @@ public class PlayerControllerScript : CharacterScript
 			}
 			if ((currentXLoc - (i-1) >= 0 && currentXLoc - (i-1) < MapScript.GetXTileCount ()) && (currentYLoc - (i-1) >= 0 && currentYLoc - (i-1) < MapScript.GetYTileCount ()))
 			{
-				Vector2 tempV = new Vector2 ((float)(currentXLoc - (i-1)), (float)(currentYLoc - (i-1)));
+				Vector2 tempV = new Vector2 (currentXLoc - (i-1), currentYLoc - (i-1));
 				if (!locationsTargeted.Contains (tempV)) 
 				{
 					locationsTargeted.Add (tempV);
@@ -336,7 +336,7 @@ public class PlayerControllerScript : CharacterScript
 		}
 		else if (tempV == Vector2.right && canMove && this.directionFacing == Vector2.right)
 		{
-			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 ((float)(targetXLoc + 1), (float)targetYLoc))) 
+			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 (targetXLoc + 1, targetYLoc))) 
 			{
 				tempTargetX += 1;
 				currentActionPoints -= 1;
@@ -345,7 +345,7 @@ public class PlayerControllerScript : CharacterScript
 		}
 		else if (tempV == Vector2.left && canMove && this.directionFacing == Vector2.left)
 		{
-			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 ((float)(targetXLoc - 1), (float)targetYLoc))) 
+			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 (targetXLoc - 1, targetYLoc))) 
 			{
 				tempTargetX -= 1;
 				currentActionPoints -= 1;
@@ -378,7 +378,7 @@ public class PlayerControllerScript : CharacterScript
 		targetXLoc = tempTargetX;
 		targetYLoc = tempTargetY;
 
-		Vector2 v = new Vector2 ((float)targetXLoc, (float)targetYLoc);
+		Vector2 v = new Vector2 (targetXLoc, targetYLoc);
 		if (!locationsTargeted.Contains (v)) 
 		{
 			locationsTargeted.Add (v);
@@ -443,7 +443,7 @@ public class PlayerControllerScript : CharacterScript
 		}
 		else if (tempV == Vector2.up && canMove)
 		{
-			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 ((float)(targetXLoc), (float)targetYLoc - 1))) 
+			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 (targetXLoc, targetYLoc - 1))) 
 			{
 				tempTargetY -= 1;
 				currentActionPoints -= 1;
@@ -452,7 +452,7 @@ public class PlayerControllerScript : CharacterScript
 		}
 		else if (tempV == Vector2.right && canMove)
 		{
-			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 ((float)(targetXLoc + 1), (float)targetYLoc))) 
+			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 (targetXLoc + 1, targetYLoc))) 
 			{
 				tempTargetX += 1;
 				currentActionPoints -= 1;
@@ -461,7 +461,7 @@ public class PlayerControllerScript : CharacterScript
 		}
 		else if (tempV == Vector2.down && canMove)
 		{
-			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 ((float)(targetXLoc), (float)targetYLoc + 1))) 
+			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 (targetXLoc, targetYLoc + 1))) 
 			{
 				tempTargetY += 1;
 				currentActionPoints -= 1;
@@ -470,7 +470,7 @@ public class PlayerControllerScript : CharacterScript
 		}
 		else if (tempV == Vector2.left && canMove)
 		{
-			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 ((float)(targetXLoc - 1), (float)targetYLoc))) 
+			if (currentActionPoints > 0 && !locationsTargeted.Contains (new Vector2 (targetXLoc - 1, targetYLoc))) 
 			{
 				tempTargetX -= 1;
 				currentActionPoints -= 1;
@@ -515,7 +515,7 @@ public class PlayerControllerScript : CharacterScript
 		targetXLoc = tempTargetX;
 		targetYLoc = tempTargetY;
 
-		Vector2 v = new Vector2 ((float)targetXLoc, (float)targetYLoc);
+		Vector2 v = new Vector2 (targetXLoc, targetYLoc);
 		if (!locationsTargeted.Contains (v)) 
 		{
 			locationsTargeted.Add (v);

@@ -209,7 +209,7 @@ public class CharacterScript : MonoBehaviour //This script handles general funct
 
     public float GetHealthPercentage()
     {
-        return (float)currentHealth / ((float)maxHealth);
+        return (float)currentHealth / maxHealth;
     }
 
     public virtual string GetCharacterName()
@@ -269,14 +269,12 @@ public class CharacterScript : MonoBehaviour //This script handles general funct
 
     public virtual Vector2 GetCurrentLocation()
     {
-        Vector2 loc = new Vector2(currentXLoc, currentYLoc);
-        return loc;
+        return new Vector2(currentXLoc, currentYLoc);
     }
 
     public virtual Vector2 GetTargetLocation()
     {
-        Vector2 loc = new Vector2(targetXLoc, targetYLoc);
-        return loc;
+        return new Vector2(targetXLoc, targetYLoc);
     }
 
     public virtual List<Vector2> GetLocationsTargeted()
