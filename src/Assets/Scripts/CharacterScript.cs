@@ -29,11 +29,11 @@ public class CharacterScript : MonoBehaviour //This script handles general funct
     protected const float critalhealthPercent = .25f;
     protected const float weakhealthPercent = .5f;
 
-    [SerializeField] protected int currentActionPoints = 3;
-    [SerializeField] protected int lastActionPoints = 3;
+    [SerializeField] protected int currentActionPoints = maxActionPoints;
+    [SerializeField] protected int lastActionPoints = maxActionPoints;
     [SerializeField] protected bool isInfected = false;
     
-    [SerializeField] protected int currentHealth = 10;
+    [SerializeField] protected int currentHealth = maxHealth;
     [SerializeField] protected int damage = 5;
 
     [SerializeField] protected int currentDefendPoints = 0;
