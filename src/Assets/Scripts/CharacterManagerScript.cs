@@ -146,9 +146,9 @@ public class CharacterManagerScript : MonoBehaviour
             MapScript.GetCharacters()[currentObjectTurn].gameObject.transform.position = MapScript.GetTiles()[indexLocation].gameObject.transform.position;
 
 
-            int targererIndexLocation = (int)MapScript.GetCharacters()[currentObjectTurn].GetTargetLocation().x
+            int targeterIndexLocation = (int)MapScript.GetCharacters()[currentObjectTurn].GetTargetLocation().x
                                + ((int)MapScript.GetCharacters()[currentObjectTurn].GetTargetLocation().y * MapScript.GetXTileCount());
-            MapScript.GetCharacters()[currentObjectTurn].GetTargeterObject().transform.position = MapScript.GetTiles()[targererIndexLocation].gameObject.transform.position;
+            MapScript.GetCharacters()[currentObjectTurn].GetTargeterObject().transform.position = MapScript.GetTiles()[targeterIndexLocation].gameObject.transform.position;
 
             //BELOW code checks to see if a tile is targeted and if so it highlights accordinly.
 
@@ -188,28 +188,28 @@ public class CharacterManagerScript : MonoBehaviour
     void HandleButtons()
     {
         //Chooses screen to highlight based on what actions have not been chosen and what actions have been used up.
-        CharacterScript.Action currenChara = MapScript.GetCharacters()[currentObjectTurn].GetCurrentAction();
-        if (currenChara == CharacterScript.Action.Wait)
+        CharacterScript.Action currentAction = MapScript.GetCharacters()[currentObjectTurn].GetCurrentAction();
+        if (currentAction == CharacterScript.Action.Wait)
         {
             return;
         }
-        else if (currenChara == CharacterScript.Action.Move)
+        else if (currentAction == CharacterScript.Action.Move)
         {
             moveButton.Select();
         }
-        else if (currenChara == CharacterScript.Action.Attack)
+        else if (currentAction == CharacterScript.Action.Attack)
         {
             attackButton.Select();
         }
-        else if (currenChara == CharacterScript.Action.Defend)
+        else if (currentAction == CharacterScript.Action.Defend)
         {
             defendButton.Select();
         }
-        else if (currenChara == CharacterScript.Action.Dodge)
+        else if (currentAction == CharacterScript.Action.Dodge)
         {
             dodgeButton.Select();
         }
-        else if (currenChara == CharacterScript.Action.Infect)
+        else if (currentAction == CharacterScript.Action.Infect)
         {
             infectButton.Select();
         }

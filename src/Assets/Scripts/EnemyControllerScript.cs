@@ -292,19 +292,19 @@ public class EnemyControllerScript : CharacterScript
                 tempYMovTargetLoc = playerYLoc;
                 tempYMoveDistance = Mathf.Abs(tempYMovTargetLoc - currentYLoc);
 
-                int negativeDirection = tempYMovTargetLoc - currentYLoc;
-                if (negativeDirection > 0)
+                int stepDirection = tempYMovTargetLoc - currentYLoc;
+                if (stepDirection > 0)
                 {
-                    negativeDirection = 1;
+                    stepDirection = 1;
                 }
                 else
                 {
-                    negativeDirection = -1;
+                    stepDirection = -1;
                 }
 
                 for (int i = 0; i <= tempYMoveDistance; i++)
                 {
-                    locationsTargeted.Add(new Vector2(currentXLoc, currentYLoc + (i * negativeDirection)));
+                    locationsTargeted.Add(new Vector2(currentXLoc, currentYLoc + (i * stepDirection)));
                 }
             }
             else if (tempYMoveDistance < 3) //if no player in line and less that 3 points away go X. 
@@ -322,19 +322,19 @@ public class EnemyControllerScript : CharacterScript
                         tempXMoveDistance = Mathf.Abs(tempXMovTargetLoc - currentXLoc);
                     }
                     
-                    int negativeDirection = tempXMovTargetLoc - currentXLoc;
-                    if (negativeDirection > 0)
+                    int stepDirection = tempXMovTargetLoc - currentXLoc;
+                    if (stepDirection > 0)
                     {
-                        negativeDirection = 1;
+                        stepDirection = 1;
                     }
                     else
                     {
-                        negativeDirection = -1;
+                        stepDirection = -1;
                     }
 
                     for (int i = 0; i <= tempXMoveDistance; i++)
                     {
-                        locationsTargeted.Add(new Vector2(currentXLoc + (i * negativeDirection), currentYLoc));
+                        locationsTargeted.Add(new Vector2(currentXLoc + (i * stepDirection), currentYLoc));
                     }
                 }
             }
